@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class PlayerPrefsOptions
+{
+    public static string lastCheckPointData = "lastCheckPoint";
+}
