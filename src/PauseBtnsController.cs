@@ -119,6 +119,7 @@ public class PauseBtnsController : MonoBehaviour
 
     private void OnBackToCheckpoint()
     {
+        Memory.memory.backToCheckpoint = true;
         GameManager.gameManager.RestartScene();
     }
 

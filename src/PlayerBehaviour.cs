@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 public class PlayerBehaviour : MonoBehaviour
 {
-    public enum whichCharacter { Shorty, Tally };
     public whichCharacter characterName;
 
     [SerializeField, Header("rychlost pohybu")] private float maxMovementSpeed = 3f;   // Movement speed

@@ -7,6 +7,7 @@ public class Coin : MonoBehaviour
         if (collision.gameObject.tag=="Player")
         {
             SoundsManager.soundsManager.CollectableTaken();
+            ScoreManager.scoreManager.Score();
             gameObject.SetActive(false);
         }
     }
