@@ -132,7 +132,12 @@ public static class Program
                 + $" velocity {body.velocity} facing {(player.transform.localScale.x > 0 ? "right" : "left")}"
                 + $" state {player.GetComponent<Animator>().state} sprite {player.GetComponent<SpriteRenderer>().sprite?.name}"
                 + $" ability {(behaviour == null ? "no control" : behaviour.CanUseAbility.ToString())}"
-                + $" field {(player.transform.GetChild(0).gameObject.activeSelf ? "on" : "off")} mass {body.mass}");
+                + $" field {(player.transform.GetChild(0).gameObject.activeSelf ? "on" : "off")} mass {body.mass} gravity {body.gravityScale}"
+                + $" platform {(Find(player.name + "/MagnetField/MagnetMinus/Platform").activeSelf ? "shown" : "hidden")}");
+        }
+        foreach (Rigidbody2D body in Engine.Objects.Where(o => o.tag != "Player").Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+        {
+            output.WriteLine($"{body.name}: {body.bodyType} at {body.transform.position}");
         }
         foreach (GameObject button in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Button>() != null))
         {
