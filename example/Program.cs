@@ -25,6 +25,8 @@ public static class Program
     {
         Scenes.Register();
         SceneManager.LoadScene(0);
+        // The first frame loads the menu, the next starts its scripts.
+        Engine.Frame();
         Engine.Frame();
     }
 
@@ -133,7 +135,7 @@ public static class Program
                 + $" state {player.GetComponent<Animator>().state} sprite {player.GetComponent<SpriteRenderer>().sprite?.name}"
                 + $" ability {(behaviour == null ? "no control" : behaviour.CanUseAbility.ToString())}"
                 + $" field {(player.transform.GetChild(0).gameObject.activeSelf ? "on" : "off")} mass {body.mass} gravity {body.gravityScale}"
-                + $" platform {(Find(player.name + "/MagnetField/MagnetMinus/Platform").activeSelf ? "shown" : "hidden")}");
+                + $" platform {(Find(player.name + "/MagnetField/MagnetMinus/Platform").activeInHierarchy ? "shown" : "hidden")}");
         }
         foreach (Rigidbody2D body in Engine.Objects.Where(o => o.tag != "Player").Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
         {
@@ -149,6 +151,10 @@ public static class Program
             output.WriteLine($"audio {source.name}: {source.clip?.name} {(source.isPlaying ? "playing" : source.paused ? "paused" : "stopped")}"
                 + $" one-shots [{string.Join(", ", source.oneShots.Select(c => c.name))}]");
             source.oneShots.Clear();
+        }
+        foreach (Animator animator in Engine.Objects.Where(o => o.tag != "Player").Select(o => o.GetComponent<Animator>()).Where(a => a != null))
+        {
+            output.WriteLine($"animation {animator.name}: {(animator.gameObject.activeInHierarchy ? "shown" : "hidden")} state {animator.state} speed {animator.speed}");
         }
         foreach (Camera camera in Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null))
         {

@@ -16,7 +16,6 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
         Program.Start();
-        Play("frames 1");
     }
 
     public void Dispose()

@@ -180,6 +180,7 @@ public class LevelTests : GameTest
         Assert.Equal("Level-02", Scene);
         InGameProgress saved = JsonUtility.FromJson<InGameProgress>(Save);
         Assert.Equal(2, saved.lastLevel);
+        Assert.Equal(2, Memory.memory.InGameProgress.lastLevel);
         Assert.Equal(100, saved.checkPoint);
         Assert.True(saved.shortyAbillity);
         Assert.Equal(new Vector3(0, 0), Find("Tally").transform.position);

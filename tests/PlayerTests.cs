@@ -34,7 +34,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void JumpNeedsGroundMemoryAndLastsMaxJumpTime()
     {
-        Play("exit Shorty/GroundCheck Ground", "frames 15", "axis VerticalShorty 1", "frames 1");
+        Play("frames 1", "exit Shorty/GroundCheck Ground", "frames 15", "axis VerticalShorty 1", "frames 1");
         Assert.Equal(0, Velocity("Shorty").y);
 
         Play("axis VerticalShorty 0", "frames 10", "enter Shorty/GroundCheck Ground", "frames 1", "exit Shorty/GroundCheck Ground", "frames 5");
