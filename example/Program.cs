@@ -3,6 +3,8 @@
 //   enter A B | stay A B | exit A B (a trigger's contact) | hit A B | leave A B (a collision's)
 // A path names an object from the scene's root: Shorty/GroundCheck.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -23,6 +25,7 @@ public static class Program
 
     public static void Start()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.Register();
         SceneManager.LoadScene(0);
         // The first frame loads the menu, the next starts its scripts.
@@ -123,7 +126,7 @@ public static class Program
     {
         Scene scene = SceneManager.GetActiveScene();
         output.WriteLine($"scene: {scene.name} ({scene.buildIndex})");
-        GameObject canvas = Find("Canvas").transform.gameObject;
+        GameObject canvas = Find("Canvas");
         output.WriteLine("screens: " + string.Join(", ", Enumerable.Range(0, canvas.transform.childCount)
             .Select(canvas.transform.GetChild).Where(t => t.gameObject.activeInHierarchy).Select(t => t.name)));
         foreach (GameObject player in Engine.Objects.Where(o => o.tag == "Player"))
@@ -137,34 +140,34 @@ public static class Program
                 + $" field {(player.transform.GetChild(0).gameObject.activeSelf ? "on" : "off")} mass {body.mass} gravity {body.gravityScale}"
                 + $" platform {(Find(player.name + "/MagnetField/MagnetMinus/Platform").activeInHierarchy ? "shown" : "hidden")}");
         }
-        foreach (Rigidbody2D body in Engine.Objects.Where(o => o.tag != "Player").Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+        foreach (Rigidbody2D body in All<Rigidbody2D>().Where(b => b.gameObject.tag != "Player"))
         {
             output.WriteLine($"{body.name}: {body.bodyType} at {body.transform.position}");
         }
-        foreach (GameObject button in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Button>() != null))
+        foreach (Button button in All<Button>().Where(b => b.gameObject.activeInHierarchy))
         {
-            Text text = button.transform.GetComponentInChildren<Text>();
+            Text text = button.GetComponentInChildren<Text>();
             output.WriteLine($"button {button.name}: {(button.transform.GetChild(1).gameObject.activeSelf ? "focused" : "")} size {text.fontSize} grey {text.color.r < 1}");
         }
-        foreach (AudioSource source in Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null))
+        foreach (AudioSource source in All<AudioSource>())
         {
             output.WriteLine($"audio {source.name}: {source.clip?.name} {(source.isPlaying ? "playing" : source.paused ? "paused" : "stopped")}"
                 + $" one-shots [{string.Join(", ", source.oneShots.Select(c => c.name))}]");
             source.oneShots.Clear();
         }
-        foreach (Animator animator in Engine.Objects.Where(o => o.tag != "Player").Select(o => o.GetComponent<Animator>()).Where(a => a != null))
+        foreach (Animator animator in All<Animator>().Where(a => a.gameObject.tag != "Player"))
         {
             output.WriteLine($"animation {animator.name}: {(animator.gameObject.activeInHierarchy ? "shown" : "hidden")} state {animator.state} speed {animator.speed}");
         }
-        foreach (Camera camera in Engine.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null))
+        foreach (Camera camera in All<Camera>())
         {
             output.WriteLine($"camera: at {camera.transform.position} size {camera.orthographicSize:0.##}");
         }
-        foreach (ParallaxLayer layer in Engine.Objects.Select(o => o.GetComponent<ParallaxLayer>()).Where(l => l != null))
+        foreach (ParallaxLayer layer in All<ParallaxLayer>())
         {
             output.WriteLine($"parallax {layer.name}: at {layer.transform.position}");
         }
-        foreach (LineRenderer rope in Engine.Objects.Select(o => o.GetComponent<LineRenderer>()).Where(r => r != null))
+        foreach (LineRenderer rope in All<LineRenderer>())
         {
             output.WriteLine($"rope: {rope.positions[0]} to {rope.positions[1]} alpha {rope.colorGradient.alphaKeys.FirstOrDefault().alpha:0.##}");
         }
@@ -173,5 +176,9 @@ public static class Program
             output.WriteLine("coins: " + coins.text);
         }
         output.WriteLine("save: " + (PlayerPrefs.HasKey(PlayerPrefsOptions.lastCheckPointData) ? PlayerPrefs.GetString(PlayerPrefsOptions.lastCheckPointData) : "none"));
+    }
+    private static IEnumerable<T> All<T>() where T : Component
+    {
+        return Engine.Objects.Select(o => o.GetComponent<T>()).Where(c => c != null);
     }
 }
