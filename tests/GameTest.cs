@@ -58,7 +58,7 @@ public abstract class GameTest : IDisposable
     protected static void PauseMenu(string button)
     {
         Play("press Pause");
-        int index = new[] { "Restart", "Checkpoint", "Controls", "Menu" }.ToList().IndexOf(button);
+        int index = Array.IndexOf(new[] { "Restart", "Checkpoint", "Controls", "Menu" }, button);
         for (int i = 0; i < index; i++)
         {
             Play("press Down");
