@@ -604,8 +604,12 @@ public class PlayerBehaviour : MonoBehaviour
     {
         if (collision.gameObject.layer == 11)
         {
-            boxForEffectRigidbody.bodyType = RigidbodyType2D.Static;
-            boxForEffectRigidbody = null;
+            Rigidbody2D boxRigidbody = collision.gameObject.GetComponent<Rigidbody2D>();
+            boxRigidbody.bodyType = RigidbodyType2D.Static;
+            if (boxForEffectRigidbody == boxRigidbody)
+            {
+                boxForEffectRigidbody = null;
+            }
         }
     }
 

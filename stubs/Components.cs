@@ -127,14 +127,25 @@ namespace UnityEngine
         public string state;
         public float speed = 1;
         public readonly List<AnimationClip> clips = new List<AnimationClip>();
+        private bool updated;
 
         public void Play(string stateName)
         {
             state = stateName;
         }
 
+        // The engine updates each active animator after the scripts' Update; until then it has no current clip.
+        public void Update(float deltaTime)
+        {
+            updated = true;
+        }
+
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
+            if (!updated)
+            {
+                return new AnimatorClipInfo[0];
+            }
             AnimationClip clip = clips.Find(c => c.name == state) ?? new AnimationClip { name = state };
             return new[] { new AnimatorClipInfo { clip = clip } };
         }

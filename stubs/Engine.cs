@@ -18,7 +18,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects => objects;
 
-        // One frame: Start for the newly active scripts, FixedUpdate, Update, the due Invoke calls, then a requested scene.
+        // One frame: Start for the newly active scripts, FixedUpdate, Update, the animators, the due Invoke calls, then a requested scene.
         public static void Frame()
         {
             Time.Advance();
@@ -39,6 +39,10 @@ namespace UnityEngine
                         Call(behaviour, message);
                     }
                 }
+            }
+            foreach (Animator animator in objects.SelectMany(o => o.components.OfType<Animator>()).Where(a => a.enabled && a.gameObject.activeInHierarchy).ToArray())
+            {
+                animator.Update(Time.deltaTime);
             }
             foreach (var due in invokes.Where(i => i.time <= Time.time + 1e-4).ToArray())
             {

@@ -239,7 +239,11 @@ public class LevelTests : GameTest
         Play("frames 10");
         Assert.Equal(y, Find("Box").transform.position.y);
 
-        Play("leave Box Ground", "frames 1");
+        new GameObject("Ledge") { tag = "Ground" }.AddComponent<BoxCollider2D>();
+        Play("hit Box Ledge", "leave Box Ground", "frames 10");
+        Assert.Equal(y, Find("Box").transform.position.y);
+
+        Play("leave Box Ledge", "frames 1");
         Assert.True(Find("Box").transform.position.y < y);
     }
 }

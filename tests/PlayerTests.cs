@@ -133,6 +133,15 @@ public class PlayerTests : GameTest
         Play("leave Tally Box");
         Assert.Equal(RigidbodyType2D.Static, Get<Rigidbody2D>("Box").bodyType);
 
+        GameObject other = new GameObject("OtherBox") { layer = 11 };
+        other.AddComponent<BoxCollider2D>();
+        other.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
+        Play("hit Tally Box", "hit Tally OtherBox", "frames 1", "leave Tally Box", "frames 1");
+        Assert.Equal(RigidbodyType2D.Static, Get<Rigidbody2D>("Box").bodyType);
+        Assert.Equal(RigidbodyType2D.Dynamic, Get<Rigidbody2D>("OtherBox").bodyType);
+        Play("leave Tally OtherBox");
+        Assert.Equal(RigidbodyType2D.Static, Get<Rigidbody2D>("OtherBox").bodyType);
+
         Assert.False(Find("Shorty/MagnetField/MagnetMinus/Platform").activeSelf);
         Play("place Tally 2 3", "frames 1");
         Assert.True(Find("Shorty/MagnetField/MagnetMinus/Platform").activeSelf);

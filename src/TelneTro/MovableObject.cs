@@ -7,6 +7,7 @@ public class MovableObject : MonoBehaviour
     public float gravity;
 
     bool onGround;
+    int groundContacts;
     #endregion
     // Start is called before the first frame update
     void Start()
@@ -28,6 +29,7 @@ public class MovableObject : MonoBehaviour
     {
         if (collision.gameObject.tag == "Ground")
         {
+            groundContacts++;
             onGround = true; 
         }
     }
@@ -36,7 +38,8 @@ public class MovableObject : MonoBehaviour
     {
         if (collision.gameObject.tag == "Ground")
         {
-            onGround = false;
+            groundContacts--;
+            onGround = groundContacts > 0;
 
         }
     }

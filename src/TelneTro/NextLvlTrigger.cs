@@ -70,6 +70,7 @@ public class NextLvlTrigger : MonoBehaviour
                 SoundsManager.soundsManager.PlayMeetingAnimation();
 
                 AnimatorClipInfo[] clipInfos;
+                meetingAnimation.GetComponent<Animator>().Update(0f);
                 clipInfos = meetingAnimation.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0);
                 Invoke("LoadNextLvl", clipInfos[0].clip.length);
             }
