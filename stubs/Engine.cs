@@ -40,7 +40,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Animator animator in objects.SelectMany(o => o.components.OfType<Animator>()).Where(a => a.enabled && a.gameObject.activeInHierarchy).ToArray())
+            foreach (Animator animator in objects.SelectMany(o => o.components.OfType<Animator>()).Where(Runs).ToArray())
             {
                 animator.Update(Time.deltaTime);
             }
@@ -121,7 +121,7 @@ namespace UnityEngine
             return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
         }
 
-        private static bool Runs(MonoBehaviour behaviour)
+        private static bool Runs(Behaviour behaviour)
         {
             return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
