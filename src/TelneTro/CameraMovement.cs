@@ -92,16 +92,16 @@ public class CameraMovement : MonoBehaviour
 
     private void AdjustCollider()
     {
-        Vector2 leftUpCorner = camera.ViewportToWorldPoint(new Vector3(0, 0, camera.nearClipPlane));
-        Vector2 rightDownCorner = camera.ViewportToWorldPoint(new Vector3(1, 1, camera.nearClipPlane));
-        Vector2 rightUpCorner = camera.ViewportToWorldPoint(new Vector3(1, 0, camera.nearClipPlane));
-        float height = rightDownCorner.y - rightUpCorner.y;
+        Vector2 leftDownCorner = camera.ViewportToWorldPoint(new Vector3(0, 0, camera.nearClipPlane));
+        Vector2 rightUpCorner = camera.ViewportToWorldPoint(new Vector3(1, 1, camera.nearClipPlane));
+        Vector2 rightDownCorner = camera.ViewportToWorldPoint(new Vector3(1, 0, camera.nearClipPlane));
+        float height = rightUpCorner.y - rightDownCorner.y;
         leftEdge.size = new Vector2(1, height);
         rightEdge.size = new Vector2(1, height);
-        leftEdge.transform.position = new Vector2(leftUpCorner.x, transform.position.y);
-        rightEdge.transform.position = new Vector2(rightUpCorner.x, transform.position.y);
+        leftEdge.transform.position = new Vector2(leftDownCorner.x, transform.position.y);
+        rightEdge.transform.position = new Vector2(rightDownCorner.x, transform.position.y);
 
-        frameTop.transform.position = new Vector2(frameTop.transform.position.x, rightDownCorner.y - 0.5f);
-        frameBottom.transform.position = new Vector2(frameTop.transform.position.x, rightUpCorner.y + 0.5f);
+        frameTop.transform.position = new Vector2(frameTop.transform.position.x, rightUpCorner.y - 0.5f);
+        frameBottom.transform.position = new Vector2(frameTop.transform.position.x, rightDownCorner.y + 0.5f);
     }
 }
