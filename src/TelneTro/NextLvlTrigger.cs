@@ -11,17 +11,17 @@ public class NextLvlTrigger : MonoBehaviour
     bool tallyInEnd;
     bool shortyInEnd;
 
-    private string myName;
+    private string collisionName;
     private void OnTriggerEnter2D(Collider2D collision)
     {
 
-        myName = collision.gameObject.name;
-        if (myName == whichCharacter.Tally.ToString())
+        collisionName = collision.gameObject.name;
+        if (collisionName == whichCharacter.Tally.ToString())
         {
             tallyInEnd = true;
             collision.gameObject.GetComponent<PlayerBehaviour>().enabled = false;
         }
-        else if (myName == whichCharacter.Shorty.ToString())
+        else if (collisionName == whichCharacter.Shorty.ToString())
         {
             shortyInEnd = true;
             collision.gameObject.GetComponent<PlayerBehaviour>().enabled = false;
