@@ -22,7 +22,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            foreach (MonoBehaviour behaviour in Scripts())
+            foreach (MonoBehaviour behaviour in All<MonoBehaviour>())
             {
                 if (!behaviour.started && Runs(behaviour))
                 {
@@ -32,7 +32,7 @@ namespace UnityEngine
             }
             foreach (string message in new[] { "FixedUpdate", "Update" })
             {
-                foreach (MonoBehaviour behaviour in Scripts())
+                foreach (MonoBehaviour behaviour in All<MonoBehaviour>())
                 {
                     if (behaviour.started && Runs(behaviour))
                     {
@@ -40,7 +40,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Animator animator in objects.SelectMany(o => o.components.OfType<Animator>()).Where(Runs).ToArray())
+            foreach (Animator animator in All<Animator>().Where(Runs))
             {
                 animator.Update(Time.deltaTime);
             }
@@ -116,9 +116,9 @@ namespace UnityEngine
             }
         }
 
-        private static MonoBehaviour[] Scripts()
+        private static T[] All<T>()
         {
-            return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            return objects.SelectMany(o => o.components.OfType<T>()).ToArray();
         }
 
         private static bool Runs(Behaviour behaviour)
